@@ -76,6 +76,8 @@ public class GameController : MonoBehaviour
 
 	public void NextMessage()
 	{
+		Sequence[_currentMessageIndex].MessageEvent.Invoke();
+
 		// Stops any typing still running so two coroutines never write to the text box at once.
 		StopCoroutine("TypeText");
 		_textBox.text = string.Empty;
@@ -96,8 +98,7 @@ public class GameController : MonoBehaviour
 			// Each finished sequence raises the hacking target by 100 / 26.
 			_hackingProcess.NextHackingProgress += 3.84615384615385f;
 
-			// Created just before the load; nothing in the shown code keeps it alive across the
-			// load.
+			// Created just before the load; its Awake keeps it alive across the load.
 			TextSceneToLoad toLoad = new GameObject().AddComponent<TextSceneToLoad>();
 			toLoad.NextSequence = Sequence.FollowUp;
 			SceneManager.LoadScene(Sequence.SceneToSwitchTo);

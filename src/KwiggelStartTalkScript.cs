@@ -19,7 +19,7 @@ public class KwiggelStartTalkScript : MonoBehaviour {
         _playersComponent = FindObjectOfType<PlayersComponent>();
         _textComponent = GetComponent<TextMeshProUGUI>();
         _textComponent.text = string.Empty;
-        StartCoroutine(TypeText());
+        StartCoroutine("TypeText");
     }
     
     /// <summary>

@@ -1,0 +1,123 @@
+using System;
+using System.Linq;
+using TMPro;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
+using static TalkingSequence.KwiggelAnimations;
+
+/// <summary>
+/// Builds each scene's objects in code, events wired as the Inspector would; art is named blank
+/// placeholders.
+/// </summary>
+public static class Scenes
+{
+	static KwiggelSequence _firstSequence;
+
+	public static void Build(string scene)
+	{
+		switch (scene)
+		{
+			case "EnteringNames":
+				GameObject canvas = Canvas();
+
+				for (int i = 1; i <= 4; i++)
+				{
+					Add<TMP_InputField>($"Name{i}", canvas);
+				}
+
+				Add<PlayersComponent>("PlayersComponent");
+				Add<EnteringNamesController>("EnteringNamesController");
+				Button register = Button("Register", canvas, null);
+				register.onClick.AddListener(register.gameObject.AddComponent<Register>().AddNamesToPlayers);
+				register.onClick.AddListener(Switcher(register.gameObject, "KwiggelStart").SwitchScene);
+				GameObject skipButton = Engine.Prefab(new GameObject("SkipButton"));
+				skipButton.AddComponent<Button>();
+				skipButton.AddComponent<Image>();
+				Add<AddDebugSkipButton>("AddDebugSkipButton").Button = skipButton;
+				break;
+			case "KwiggelStart":
+				canvas = Canvas();
+				ActivatePanelScript panel = Add<ActivatePanelScript>("Panel", canvas);
+				panel.gameObject.AddComponent<Animator>();
+				KwiggelStartTalkScript talk = Add<TextMeshProUGUI>("KwiggelText", canvas).gameObject.AddComponent<KwiggelStartTalkScript>();
+				talk.KwiggelsLines = new[] { "Psst, <RandomPlayer>! Over here.", "I am Kwiggel, and I need your help, <RandomPlayer>.", "Look at this panel, then we start." };
+				talk.LineEvents = new[] { new UnityEvent() };
+				talk.LineEvents[0].AddListener(() => panel.ActivatePanel(true));
+				talk.textMessagesFinished.AddListener(Switcher(talk.gameObject, "KwiggelTalking").SwitchScene);
+				Button("Next", canvas, talk.NextMessage);
+				break;
+			case "KwiggelTalking":
+				canvas = Canvas();
+				Add<KwiggelController>("Kwiggel", canvas).gameObject.AddComponent<Animator>();
+				Add<TextMeshProUGUI>("TalkBox", canvas).gameObject.tag = "TalkBox";
+				Button("Next", canvas, null).gameObject.AddComponent<NextButton>();
+				Add<GameController>("GameController").InitialSequence = _firstSequence ??= Sequences();
+				break;
+			default:
+				Console.WriteLine($"Scene {scene} is not built by the example; it loads empty.");
+				break;
+		}
+	}
+
+	/// <summary>
+	/// The six talks, chained by FollowUp, each switching to its own scene.
+	/// </summary>
+	static KwiggelSequence Sequences()
+	{
+		(string scene, string first, TalkingSequence.KwiggelAnimations firstAnimation, string second, TalkingSequence.KwiggelAnimations secondAnimation)[] talks =
+		{
+			("Hacking", "Hi <Player1>, <Player2>, <Player3> and <Player4>!", Talking, "<RandomPlayer>, start the hack.", Typing),
+			("TakePhoto", "Good work, <Player2>. Now I need a face.", Demand, "Smile, <RandomPlayer>!", Evil),
+			("RecordAdjectives", "<Player3>, say three words about <Player4>.", Ask, "Loud and clear, <RandomPlayer>.", Arrogant),
+			("RecordNoun", "Now one thing, <Player1>.", Ask, "Any noun will do, <RandomPlayer>.", Stretch),
+			("PlayVoices", "Listen, <Player2> and <Player4>.", Talking, "That was you, <RandomPlayer>.", Evil),
+			("End", "The system is mine, <Player3>.", Arrogant, "Time for a nap, <RandomPlayer>.", Sleeping)
+		};
+		KwiggelSequence next = null;
+
+		foreach (var talk in talks.Reverse())
+		{
+			KwiggelSequence sequence = new KwiggelSequence { name = $"To{talk.scene}", SceneToSwitchTo = talk.scene, FollowUp = next };
+			sequence.Sequences.Add(new TalkingSequence { Message = talk.first, Animation = talk.firstAnimation, MessageEvent = new UnityEvent() });
+			sequence.Sequences.Add(new TalkingSequence { Message = talk.second, Animation = talk.secondAnimation, MessageEvent = new UnityEvent() });
+			next = sequence;
+		}
+
+		return next;
+	}
+
+	static T Add<T>(string name, GameObject parent = null) where T : Component, new()
+	{
+		GameObject gameObject = new GameObject(name);
+		gameObject.transform.SetParent(parent?.transform, false);
+		return gameObject.AddComponent<T>();
+	}
+
+	static GameObject Canvas()
+	{
+		GameObject canvas = Add<Canvas>("Canvas").gameObject;
+		canvas.transform.position = new Vector3(Screen.width / 2f, Screen.height / 2f);
+		return canvas;
+	}
+
+	static Button Button(string name, GameObject parent, UnityAction onClick)
+	{
+		Button button = Add<Button>(name, parent);
+		button.gameObject.AddComponent<Image>();
+
+		if (onClick != null)
+		{
+			button.onClick.AddListener(onClick);
+		}
+
+		return button;
+	}
+
+	static SwitchSceneScript Switcher(GameObject gameObject, string scene)
+	{
+		SwitchSceneScript switcher = gameObject.AddComponent<SwitchSceneScript>();
+		switcher.SceneToSwitchTo = scene;
+		return switcher;
+	}
+}
