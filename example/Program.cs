@@ -159,9 +159,9 @@ public static class Program
 		switch (component)
 		{
 			case TMP_Text text:
-				return $"\"{text.text.Substring(0, Math.Min(text.text.Length, text.maxVisibleCharacters))}\" alpha {text.color.a:0.##}";
+				return $"\"{text.text.Substring(0, Math.Min(text.text.Length, text.maxVisibleCharacters))}\" color {text.color}";
 			case Text text:
-				return $"\"{text.text}\" alpha {text.color.a:0.##}";
+				return $"\"{text.text}\" color {text.color}";
 			case Image image:
 				return $"sprite {Format(image.sprite)} alpha {image.color.a:0.##}";
 			case RawImage image:
@@ -175,7 +175,7 @@ public static class Program
 			case Renderer renderer:
 				return $"texture {Format(renderer.material.mainTexture)}";
 			case TextMesh mesh:
-				return $"\"{mesh.text}\" font {Format(mesh.font)} size {mesh.fontSize}";
+				return $"\"{mesh.text}\" font {Format(mesh.font)} color {mesh.color}";
 			case Animator animator:
 				return string.Join(", ", animator.Parameters.Select(p => $"{p.Key}={p.Value}"));
 			case AudioSource source:

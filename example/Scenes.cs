@@ -54,6 +54,52 @@ public static class Scenes
 				Button("Next", canvas, null).gameObject.AddComponent<NextButton>();
 				Add<GameController>("GameController").InitialSequence = _firstSequence ??= Sequences();
 				break;
+			case "Hacking":
+				canvas = Canvas();
+				ProgressBar bar = Add<ProgressBar>("ProgressBar", canvas);
+				bar.gameObject.AddComponent<SpriteRenderer>();
+				bar.Progressbars = Enumerable.Range(0, 27).Select(i => new Sprite { name = $"progress {i}" }).ToArray();
+				AdvanceProgressBar advance = Add<AdvanceProgressBar>("AdvanceProgressBar");
+				advance.ProgressBar = bar.gameObject;
+				advance.Text = Add<TextMeshProUGUI>("HackText", canvas).gameObject;
+				Button("Start", canvas, advance.StartHacking);
+				GameObject klicker = Engine.Prefab(new GameObject("Klicker"));
+				klicker.AddComponent<Text>().text = "klick";
+				KlickerSpawner spawner = Add<KlickerSpawner>("KlickerSpawner", canvas);
+				spawner.KlickerText = klicker;
+				CallAfterDelayScript delayed = Add<CallAfterDelayScript>("CallAfterDelay");
+				delayed.Delay = 2;
+				delayed.ToCallAfterDelay.AddListener(Switcher(delayed.gameObject, "KwiggelTalking").SwitchScene);
+				advance.ProgressFinished.AddListener(spawner.StopSpawning);
+				advance.ProgressFinished.AddListener(delayed.InvokeDelayedMethods);
+				Add<Text>("Digits1", canvas).gameObject.AddComponent<ScrambleText>();
+				Add<Text>("Digits2", canvas).gameObject.AddComponent<ScrambleText>();
+				Add<RotateUIElement>("Spinner", canvas).RotationSpeed = 2;
+				ProgressBarScript guiBar = Add<ProgressBarScript>("GuiProgressBar");
+				guiBar.ProgressPart = new Texture2D(8, 8) { name = "progress part" };
+				guiBar.Progress = 5;
+				break;
+			case "End":
+				canvas = Canvas();
+				Text tbc = Add<Text>("TBC", canvas);
+				tbc.text = "TBC";
+				tbc.color = new Color(1, 1, 1, 0);
+				Image superscaler = Add<Image>("Superscaler", canvas);
+				superscaler.sprite = new Sprite { name = "kwiggel" };
+				superscaler.gameObject.AddComponent<superscaler20000>().TBC = tbc;
+				break;
+			case "Basics":
+				Basics basics = Add<Basics>("Basics");
+				basics.cubeA = Add<Transform>("CubeA");
+				basics.cubeB = Add<Transform>("CubeB");
+				basics.cubeB.position = new Vector3(2, 0, 0);
+				break;
+			case "Sequences":
+				Add<Sequences>("Sequences").target = Add<Transform>("Cube");
+				break;
+			case "Benchmark03":
+				Add<TMPro.Examples.Benchmark03>("Benchmark03").TheFont = new Font { name = "Arial" };
+				break;
 			default:
 				Console.WriteLine($"Scene {scene} is not built by the example; it loads empty.");
 				break;

@@ -292,7 +292,7 @@ namespace DG.Tweening
 			{
 				Begin = relative => k =>
 				{
-					int shown = (int)(k * endValue.Length);
+					int shown = Mathf.RoundToInt(k * endValue.Length);
 					IEnumerable<char> rest = scrambleMode == ScrambleMode.Numerals
 						? Enumerable.Range(shown, endValue.Length - shown).Select(_ => (char)('0' + UnityEngine.Random.Range(0, 10)))
 						: Enumerable.Empty<char>();

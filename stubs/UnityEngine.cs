@@ -224,7 +224,14 @@ namespace UnityEngine
 
 	public class Object
 	{
-		public string name = "";
+		string _name = "";
+
+		public string name
+		{
+			get => this is Component component ? component.gameObject.name : _name;
+			set => _name = value;
+		}
+
 		internal bool Destroyed;
 
 		public static void Destroy(Object obj, float t = 0)
@@ -540,6 +547,8 @@ namespace UnityEngine
 			this.b = b;
 			this.a = a;
 		}
+
+		public override string ToString() => $"RGBA({r:0.##}, {g:0.##}, {b:0.##}, {a:0.##})";
 
 		public static implicit operator Color(Color32 c) => new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f);
 	}
