@@ -4,6 +4,7 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
+using Object = UnityEngine.Object;
 using static TalkingSequence.KwiggelAnimations;
 
 /// <summary>
@@ -100,6 +101,38 @@ public static class Scenes
 			case "Benchmark03":
 				Add<TMPro.Examples.Benchmark03>("Benchmark03").TheFont = new Font { name = "Arial" };
 				break;
+			case "TakePhoto":
+				canvas = Canvas();
+				RawImage photo = Add<RawImage>("Photo", canvas);
+				PhoneCamera phoneCamera = photo.gameObject.AddComponent<PhoneCamera>();
+				phoneCamera.image = photo;
+				photo.gameObject.AddComponent<PreserveImage>()._rawImage = photo;
+				photo.gameObject.AddComponent<TakeSnapshot>();
+				Button("Flip", canvas, phoneCamera.FlipCamera);
+				Button("Snap", canvas, phoneCamera.TakeScreenshot);
+				Button("Retry", canvas, phoneCamera.ResetView);
+				Button next = Button("Next", canvas, photo.GetComponent<PreserveImage>().createImageObject);
+				next.onClick.AddListener(Switcher(next.gameObject, "Puzzle").SwitchScene);
+				break;
+			case "Puzzle":
+				Photos(Canvas(), 1);
+				Add<ImageSplitController>("ImageSplitController");
+				Switcher(new GameObject("Switcher"), "KwiggelTalking");
+				break;
+			case "Webcam":
+				Add<Renderer>("Screen").gameObject.AddComponent<CameraController>();
+				canvas = Canvas();
+				Button("Shot", canvas, Find<CameraController>().TakeScreenshot);
+				Button("Live", canvas, Find<CameraController>().ResetCameraView);
+				break;
+			case "BestOf":
+				Photos(Canvas(), 3);
+				Add<BestOfSelector>("BestOfSelector");
+				break;
+			case "Compare":
+				Photos(Canvas(), 3);
+				Add<ShowComparingImages>("ShowComparingImages");
+				break;
 			default:
 				Console.WriteLine($"Scene {scene} is not built by the example; it loads empty.");
 				break;
@@ -138,6 +171,19 @@ public static class Scenes
 		GameObject gameObject = new GameObject(name);
 		gameObject.transform.SetParent(parent?.transform, false);
 		return gameObject.AddComponent<T>();
+	}
+
+	static T Find<T>() where T : Object => Object.FindObjectOfType<T>();
+
+	/// <summary>
+	/// Placeholder photos beside the kept ones.
+	/// </summary>
+	static void Photos(GameObject canvas, int count)
+	{
+		for (int i = 1; i <= count; i++)
+		{
+			Add<RawImage>($"Photo{i}", canvas).texture = new Texture2D(4, 4) { name = $"placeholder photo {i}" };
+		}
 	}
 
 	static GameObject Canvas()
