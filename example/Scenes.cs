@@ -133,6 +133,33 @@ public static class Scenes
 				Photos(Canvas(), 3);
 				Add<ShowComparingImages>("ShowComparingImages");
 				break;
+			case "RecordAdjectives":
+			case "RecordNoun":
+				canvas = Canvas();
+
+				for (int i = 1; i <= (scene == "RecordNoun" ? 1 : 3); i++)
+				{
+					RecordVoices recorder = Add<RecordVoices>($"Recorder{i}", canvas);
+					recorder.RecordButton = Button($"Record{i}", canvas, null);
+					recorder.RecordButton.GetComponent<Image>().sprite = recorder.NotRecordingTexture = new Sprite { name = "not recording" };
+					recorder.RecordingTexture = new Sprite { name = "recording" };
+					recorder.ReplayButton = Button($"Replay{i}", canvas, null);
+				}
+
+				if (scene == "RecordNoun")
+				{
+					Add<Noun>("Noun");
+				}
+				else
+				{
+					Add<Adjective>("Adjective");
+				}
+
+				Add<PreserveRecordedVoices>("PreserveRecordedVoices").NextStepButton = Button("Next", canvas, null);
+				break;
+			case "PlayVoices":
+				Button("Play", Canvas(), Add<PlayVoicesRandomly>("PlayVoicesRandomly").PlaySounds);
+				break;
 			default:
 				Console.WriteLine($"Scene {scene} is not built by the example; it loads empty.");
 				break;
