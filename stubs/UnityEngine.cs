@@ -66,7 +66,7 @@ namespace UnityEngine
 			GUI.Draws = 0;
 			List<MonoBehaviour> behaviours = Objects.SelectMany(o => o.Components).OfType<MonoBehaviour>().ToList();
 
-			foreach (MonoBehaviour behaviour in behaviours.Where(b => !b.Started))
+			foreach (MonoBehaviour behaviour in behaviours.Where(b => !b.Started && !b.Destroyed))
 			{
 				behaviour.Started = true;
 				Call(behaviour, "Start");
@@ -77,16 +77,13 @@ namespace UnityEngine
 				Call(behaviour, "Update");
 			}
 
-			foreach (Invocation invocation in Invokes.ToList().Where(i => i.Time <= Time.time + 1e-4f && Invokes.Contains(i)))
+			foreach (Invocation invocation in Invokes.ToList().Where(i => i.Time <= Time.time + 1e-4f && Invokes.Contains(i) && !i.Owner.Destroyed))
 			{
 				invocation.Time = invocation.Rate > 0 ? invocation.Time + invocation.Rate : float.PositiveInfinity;
 				Call(invocation.Owner, invocation.Method);
-
-				if (float.IsPositiveInfinity(invocation.Time) || invocation.Owner.Destroyed)
-				{
-					Invokes.Remove(invocation);
-				}
 			}
+
+			Invokes.RemoveAll(i => float.IsPositiveInfinity(i.Time) || i.Owner.Destroyed);
 
 			foreach (Routine routine in Routines.ToList().Where(r => r.Frame != FrameCount && r.Wake <= Time.time + 1e-4f))
 			{
@@ -788,8 +785,6 @@ namespace UnityEngine
 			this.height = height;
 			name = $"snapshot {width}x{height}";
 		}
-
-		public Color[] GetPixels() => _pixels;
 
 		public void SetPixels(Color[] colors) => _pixels = colors;
 

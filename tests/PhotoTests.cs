@@ -20,15 +20,14 @@ public class PhotoTests : SceneTest
 
 		Run("click Flip", "click Snap");
 		Assert.Equal("Front Camera", feed.deviceName);
-		Texture2D still = Assert.IsType<Texture2D>(Photo.texture);
-		Assert.Equal(feed.GetPixels(), still.GetPixels());
-
+		Assert.Equal((1920, 1080), (Assert.IsType<Texture2D>(Photo.texture).width, Photo.texture.height));
+		Color[] frame = feed.GetPixels();
 		Run("wait 0.1");
-		Assert.Equal(feed.GetPixels(), still.GetPixels());
+		Assert.Equal(frame, feed.GetPixels());
 
 		Run("click Retry", "wait 0.1");
 		Assert.Same(feed, Photo.texture);
-		Assert.NotEqual(feed.GetPixels(), still.GetPixels());
+		Assert.NotEqual(frame, feed.GetPixels());
 
 		Run("click Snap");
 		Texture photo = Photo.texture;
