@@ -130,7 +130,7 @@ public static class Program
 		}
 		catch (Exception exception)
 		{
-			Console.WriteLine($"{exception.GetType().Name}: {exception.Message}");
+			Engine.Report(exception);
 		}
 	}
 

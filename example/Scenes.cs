@@ -4,7 +4,6 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
-using Object = UnityEngine.Object;
 using static TalkingSequence.KwiggelAnimations;
 
 /// <summary>
@@ -120,10 +119,10 @@ public static class Scenes
 				Switcher(new GameObject("Switcher"), "KwiggelTalking");
 				break;
 			case "Webcam":
-				Add<Renderer>("Screen").gameObject.AddComponent<CameraController>();
+				CameraController camera = Add<Renderer>("Screen").gameObject.AddComponent<CameraController>();
 				canvas = Canvas();
-				Button("Shot", canvas, Find<CameraController>().TakeScreenshot);
-				Button("Live", canvas, Find<CameraController>().ResetCameraView);
+				Button("Shot", canvas, camera.TakeScreenshot);
+				Button("Live", canvas, camera.ResetCameraView);
 				break;
 			case "BestOf":
 				Photos(Canvas(), 3);
@@ -199,8 +198,6 @@ public static class Scenes
 		gameObject.transform.SetParent(parent?.transform, false);
 		return gameObject.AddComponent<T>();
 	}
-
-	static T Find<T>() where T : Object => Object.FindObjectOfType<T>();
 
 	/// <summary>
 	/// Placeholder photos beside the kept ones.

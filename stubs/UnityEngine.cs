@@ -64,6 +64,8 @@ namespace UnityEngine
 			Time.deltaTime = deltaTime;
 			Time.time += deltaTime;
 			GUI.Draws = 0;
+			// Due times are met within a small margin for the float sum of the frames.
+			float due = Time.time + 1e-4f;
 			List<MonoBehaviour> behaviours = Objects.SelectMany(o => o.Components).OfType<MonoBehaviour>().ToList();
 
 			foreach (MonoBehaviour behaviour in behaviours.Where(b => !b.Started && !b.Destroyed))
@@ -77,7 +79,7 @@ namespace UnityEngine
 				Call(behaviour, "Update");
 			}
 
-			foreach (Invocation invocation in Invokes.ToList().Where(i => i.Time <= Time.time + 1e-4f && Invokes.Contains(i) && !i.Owner.Destroyed))
+			foreach (Invocation invocation in Invokes.ToList().Where(i => i.Time <= due && Invokes.Contains(i) && !i.Owner.Destroyed))
 			{
 				invocation.Time = invocation.Rate > 0 ? invocation.Time + invocation.Rate : float.PositiveInfinity;
 				Call(invocation.Owner, invocation.Method);
@@ -85,7 +87,7 @@ namespace UnityEngine
 
 			Invokes.RemoveAll(i => float.IsPositiveInfinity(i.Time) || i.Owner.Destroyed);
 
-			foreach (Routine routine in Routines.ToList().Where(r => r.Frame != FrameCount && r.Wake <= Time.time + 1e-4f))
+			foreach (Routine routine in Routines.ToList().Where(r => r.Frame != FrameCount && r.Wake <= due))
 			{
 				Step(routine);
 			}
@@ -95,10 +97,10 @@ namespace UnityEngine
 				Call(behaviour, "OnGUI");
 			}
 
-			foreach (var due in Destroys.Where(d => d.time <= Time.time + 1e-4f).ToList())
+			foreach (var destroy in Destroys.Where(d => d.time <= due).ToList())
 			{
-				Destroys.Remove(due);
-				Kill(due.target);
+				Destroys.Remove(destroy);
+				Kill(destroy.target);
 			}
 
 			_inFrame = false;
@@ -130,7 +132,7 @@ namespace UnityEngine
 			}
 		}
 
-		internal static void Report(Exception exception)
+		public static void Report(Exception exception)
 		{
 			Console.WriteLine($"{exception.GetType().Name}: {exception.Message}");
 		}
@@ -255,10 +257,11 @@ namespace UnityEngine
 
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
 		{
-			GameObject copy = ((GameObject)(Object)original).Copy();
-			copy.transform.position = position;
-			copy.transform.rotation = rotation;
-			return copy as T;
+			T copy = Instantiate(original);
+			Transform transform = ((GameObject)(Object)copy).transform;
+			transform.position = position;
+			transform.rotation = rotation;
+			return copy;
 		}
 
 		public static T FindObjectOfType<T>() where T : Object
