@@ -3,6 +3,7 @@ using UnityEngine;
 
 public class CameraController : MonoBehaviour {
     private WebCamTexture _cameraTexture;
+    private Texture2D _snapshot;
     // Start is called before the first frame update
     void Start()
     {
@@ -10,6 +11,10 @@ public class CameraController : MonoBehaviour {
 
         ResetCameraView();
         _cameraTexture.Play();
+    }
+
+    void OnDestroy() {
+        _cameraTexture.Stop();
     }
 
     /// <summary>
@@ -21,8 +26,10 @@ public class CameraController : MonoBehaviour {
     // Update is called once per frame
     void Update() { }
     public void TakeScreenshot() {
-        // Copies the current frame into a new texture so the shown image stays still.
-        var tex = new Texture2D(_cameraTexture.width, _cameraTexture.height);
+        // Copies the current frame into a new texture so the shown image stays still; the previous
+        // copy is released.
+        Destroy(_snapshot);
+        var tex = _snapshot = new Texture2D(_cameraTexture.width, _cameraTexture.height);
         tex.SetPixels(_cameraTexture.GetPixels());
         tex.Apply();
 

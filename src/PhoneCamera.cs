@@ -6,6 +6,7 @@ public class PhoneCamera : MonoBehaviour {
 
     public bool frontFacing;
     public RawImage image;
+    private Texture2D _snapshot;
 
     void Start() {
         // Android rotates 180 degrees and flips every axis; the Windows editor only mirrors
@@ -22,6 +23,10 @@ public class PhoneCamera : MonoBehaviour {
         image.texture = webCamCamera;
         
         webCamCamera.Play();
+    }
+
+    void OnDestroy() {
+        webCamCamera.Stop();
     }
 
     /// <summary>
@@ -66,8 +71,10 @@ public class PhoneCamera : MonoBehaviour {
 
     public void TakeScreenshot()
     {
-        // Freezes the current frame and stops the live feed; ResetView starts it again.
-        var tex = new Texture2D(webCamCamera.width, webCamCamera.height);
+        // Freezes the current frame and stops the live feed; ResetView starts it again. The previous
+        // still is released.
+        Destroy(_snapshot);
+        var tex = _snapshot = new Texture2D(webCamCamera.width, webCamCamera.height);
         tex.SetPixels(webCamCamera.GetPixels());
         tex.Apply();
 

@@ -173,10 +173,12 @@ namespace UnityEngine
 
 		static void Kill(Object target)
 		{
+			target?.Destroyed = true;
+
 			if (target is Component component)
 			{
 				component.gameObject.Components.Remove(component);
-				component.Destroyed = true;
+				Call(component, "OnDestroy");
 				return;
 			}
 
@@ -189,8 +191,11 @@ namespace UnityEngine
 
 				gameObject.transform.SetParent(null);
 				Objects.Remove(gameObject);
-				gameObject.Destroyed = true;
-				gameObject.Components.ForEach(c => c.Destroyed = true);
+				gameObject.Components.ForEach(c =>
+				{
+					c.Destroyed = true;
+					Call(c, "OnDestroy");
+				});
 			}
 		}
 

@@ -21,6 +21,7 @@ public class PhotoTests : SceneTest
 		Run("click Flip", "click Snap");
 		Assert.Equal("Front Camera", feed.deviceName);
 		Assert.Equal((1920, 1080), (Assert.IsType<Texture2D>(Photo.texture).width, Photo.texture.height));
+		Texture firstShot = Photo.texture;
 		Color[] frame = feed.GetPixels();
 		Run("wait 0.1");
 		Assert.Equal(frame, feed.GetPixels());
@@ -31,8 +32,10 @@ public class PhotoTests : SceneTest
 
 		Run("click Snap");
 		Texture photo = Photo.texture;
+		Assert.True(firstShot.Destroyed);
 		Run("click Next", "wait 0.02");
 		Assert.Same(photo, Named("preservedImage").GetComponent<RawImage>().texture);
+		Assert.False(photo.Destroyed);
 		Assert.NotNull(Find<ImageSplitController>());
 	}
 
@@ -60,13 +63,30 @@ public class PhotoTests : SceneTest
 
 		File.Delete("../../test.png");
 		Run("click Shot");
-		Assert.IsType<Texture2D>(material.mainTexture);
+		Texture shot = Assert.IsType<Texture2D>(material.mainTexture);
 		byte[] png = File.ReadAllBytes("../../test.png");
 		Assert.Equal(new byte[] { 137, 80, 78, 71 }, png.Take(4));
 		Assert.Equal(new byte[] { 0, 0, 0, 64, 0, 0, 0, 48 }, png.Skip(16).Take(8));
 
 		Run("click Live");
 		Assert.IsType<WebCamTexture>(material.mainTexture);
+		Run("click Shot");
+		Assert.True(shot.Destroyed);
+	}
+
+	[Fact]
+	public void LeavingTheCameraScenesStopsTheirFeeds()
+	{
+		Program.Start("TakePhoto");
+		Run("wait 0.02");
+		WebCamTexture phoneFeed = (WebCamTexture)Photo.texture;
+		Run("load Webcam", "wait 0.02");
+		WebCamTexture webcamFeed = (WebCamTexture)Named("Screen").GetComponent<Renderer>().material.mainTexture;
+		Run("load End");
+		Color[][] frames = { phoneFeed.GetPixels(), webcamFeed.GetPixels() };
+		Run("wait 0.1");
+
+		Assert.Equal(frames, new[] { phoneFeed.GetPixels(), webcamFeed.GetPixels() });
 	}
 
 	[Fact]
