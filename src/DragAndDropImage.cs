@@ -25,7 +25,6 @@ public class DragAndDropImage : MonoBehaviour, IBeginDragHandler, IDragHandler, 
 
 	public void OnBeginDrag(PointerEventData eventData)
 	{
-		Canvas canvas = gameObject.GetComponent<Canvas>();
 		transform.position = new Vector3(eventData.position.x, eventData.position.y, 100);
 		// Reparenting to the canvas while dragging takes the piece out of the unsolved holder's
 		// child count.

@@ -49,9 +49,6 @@ public class ImageSplitController : MonoBehaviour
 				
 				PictureSolvePosition picturePosition = image.AddComponent<PictureSolvePosition>();
 
-				float posX = j * imageSize.x + imageSize.x / 2;
-				float posY = i * imageSize.y  + imageSize.y / 2;
-				
 				// The target cell is column j, row i, in the same grid units as the drop cell in
 				// OnEndDrag.
 				picturePosition.xPosition = j;

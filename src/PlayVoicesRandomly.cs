@@ -17,8 +17,8 @@ public class PlayVoicesRandomly : MonoBehaviour
 	// Start is called before the first frame update
 	void Start()
 	{
-		_adjectiveAudioSources = FindObjectsOfType<Adjective>().ToList().Select(adjective => adjective.GetComponent<AudioSource>()).ToArray();
-		_nounAudioSources = FindObjectsOfType<Noun>().ToList().Select(noun => noun.GetComponent<AudioSource>()).ToArray();
+		_adjectiveAudioSources = FindObjectsOfType<Adjective>().Select(adjective => adjective.GetComponent<AudioSource>()).ToArray();
+		_nounAudioSources = FindObjectsOfType<Noun>().Select(noun => noun.GetComponent<AudioSource>()).ToArray();
 		_soundQueue = new List<AudioSource>();
 	}
 

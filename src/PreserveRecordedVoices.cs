@@ -26,7 +26,6 @@ public class PreserveRecordedVoices : MonoBehaviour
 		NextStepButton.onClick.AddListener(() =>
 		{
 			_audioSources = FindObjectsOfType<RecordVoices>()
-				.ToList()
 				.Select(voices => voices.gameObject.GetComponent<AudioSource>())
 				.ToList();
 
