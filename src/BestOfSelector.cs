@@ -28,27 +28,27 @@ public class BestOfSelector : MonoBehaviour
 			addedImages.Add(rawImages[index]);
 			
 			RawImage image = rawImages[index];
-			GameObject temp = new GameObject();
-			RawImage tempImage = temp.AddComponent<RawImage>();
+			GameObject copy = new GameObject();
+			RawImage copyImage = copy.AddComponent<RawImage>();
 
 			// For i = 0 this gives 1, otherwise i. Only i = 2 uses it, because i / 2 is 0 for i =
 			// 0 and 1.
 			var negativeLeft = i - 1 == -1 ? 1 : i;
 			
-			temp.transform.SetParent(canvas.transform);
-			tempImage.texture = image.texture;
-			RectTransform transform = temp.GetComponent<RectTransform>();
-			transform.sizeDelta = new Vector2(Screen.width / 2f, Screen.height / 2f);
-			transform.anchorMin = new Vector2(.5f, .5f);
-			transform.anchorMax = new Vector2(.5f, .5f);
+			copy.transform.SetParent(canvas.transform);
+			copyImage.texture = image.texture;
+			RectTransform copyTransform = copy.GetComponent<RectTransform>();
+			copyTransform.sizeDelta = new Vector2(Screen.width / 2f, Screen.height / 2f);
+			copyTransform.anchorMin = new Vector2(.5f, .5f);
+			copyTransform.anchorMax = new Vector2(.5f, .5f);
 			// i = 1 sits top right at (W/4, H/4); i = 2 sits bottom left at (0, H/4 - 2H/4 =
 			// -H/4).
-			transform.anchoredPosition = new Vector2(i % 2 * Screen.width / 4f, Screen.height / 4f + i / 2 * -(negativeLeft * Screen.height / 4f));
+			copyTransform.anchoredPosition = new Vector2(i % 2 * Screen.width / 4f, Screen.height / 4f + i / 2 * -(negativeLeft * Screen.height / 4f));
 
 			if(i == 0)
 			{
 				// The first image gets moved into the top-left quadrant at (-W/4, H/4).
-				transform.anchoredPosition = new Vector2(-Screen.width / 4f, Screen.height / 4f + i / 2 * -(negativeLeft * Screen.height / 4f));
+				copyTransform.anchoredPosition = new Vector2(-Screen.width / 4f, Screen.height / 4f + i / 2 * -(negativeLeft * Screen.height / 4f));
 			}
 
 		}

@@ -27,8 +27,8 @@ public class PreserveImage : MonoBehaviour
 
 	public void createImageObject() {
 		GameObject theNewTextureObject = new GameObject("preservedImage");
-		RawImage texture = theNewTextureObject.AddComponent<RawImage>();
-		texture.texture = _rawImage.texture;
+		RawImage image = theNewTextureObject.AddComponent<RawImage>();
+		image.texture = _rawImage.texture;
 		DontDestroyOnLoad(theNewTextureObject);
 	}
 }

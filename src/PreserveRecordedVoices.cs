@@ -37,9 +37,9 @@ public class PreserveRecordedVoices : MonoBehaviour
 				AudioSource source = _audioSources[i];
 				GameObject audioHolder = new GameObject($"AudioClip-{i}");
 				DontDestroyOnLoad(audioHolder);
-				AudioSource clip = audioHolder.AddComponent<AudioSource>();
+				AudioSource copy = audioHolder.AddComponent<AudioSource>();
 
-				clip.clip = source.clip;
+				copy.clip = source.clip;
 
 				// Adjective is chosen when the scene has an Adjective object without an
 				// AudioSource; otherwise Noun, if there is one.
